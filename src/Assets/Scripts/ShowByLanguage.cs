@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class ShowByLanguage : MonoBehaviour {
+
+	public GameObject chinese;
+	public GameObject english;
+    public GameObject japanese;
+
+	void Start () 
+	{
+        if (chinese != null)
+        {
+            chinese.SetActive(false);
+        }
+        if (english != null)
+        {
+            english.SetActive(false);
+        }
+        if (japanese != null)
+        {
+            japanese.SetActive(false);
+        }
+		if(Application.systemLanguage == SystemLanguage.Chinese||Application.systemLanguage == SystemLanguage.ChineseSimplified||Application.systemLanguage == SystemLanguage.ChineseTraditional)
+		{
+            chinese.SetActive(true);
+		}
+        else if (Application.systemLanguage == SystemLanguage.Japanese)
+        {
+            japanese.SetActive(true);
+        }
+		else
+		{
+            english.SetActive(true);
+		}
+	}
+}

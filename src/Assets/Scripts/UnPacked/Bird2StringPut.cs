@@ -1,0 +1,22 @@
+using DG.Tweening;
+
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+public class Bird2StringPut : MonoBehaviour {
+
+    
+	// Use this for initialization
+
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+}

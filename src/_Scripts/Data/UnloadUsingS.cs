@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UnloadUsingS : MonoBehaviour
+{
+    private void Start()
+    {
+        PanelManager.UnLoadUsingTools(false);
+    }
+}
