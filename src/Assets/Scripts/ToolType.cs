@@ -1,0 +1,5 @@
+public enum ToolType
+{
+    Normal,
+    CanRead,
+}

@@ -1,0 +1,46 @@
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The game's scripts share static state: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts a new game (empty PlayerPrefs) in the example's scene: the canvas panel with
+// PanelManager and GameSave, Mains, UsingRoot, GameStart and the inventory with three empty slots.
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+        PlayerPrefs.DeleteAll();
+        Scene.Build();
+    }
+
+    protected static GameObject Make(string path, bool active = true) => Scene.Make(path, active);
+    protected static T Add<T>(string path, bool active = true) where T : Component => Make(path, active).AddComponent<T>();
+    protected static Image Img(string path, bool active = true) => Make(path, active).GetComponent<Image>();
+    protected static Transform Find(string path) => PanelManager.panel.Find(path);
+    protected static void Click(Component c) => Scene.Click(c.gameObject);
+
+    // The tools in the inventory's slots.
+    protected static string[] Inventory() => Enumerable.Range(0, Tools.ToolRoot.childCount).Select(Tools.ToolRoot.GetChild)
+        .Where(t => t.GetComponent<ClickOnTools>().useTimes > 0).Select(t => t.name).ToArray();
+
+    protected static Transform Give(string tool, ToolType type = ToolType.Normal)
+    {
+        Tools.InitTool(tool, tool, type, 1, string.Empty, tool);
+        return Tools.ToolRoot.Find(tool);
+    }
+
+    protected static void Select(string tool) => Click(Tools.ToolRoot.Find(tool));
+
+    // The tool given, selected and clicked on the target.
+    protected static void Use(string tool, Component target, ToolType type = ToolType.Normal)
+    {
+        Give(tool, type);
+        Select(tool);
+        Click(target);
+    }
+}
