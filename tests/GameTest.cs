@@ -21,7 +21,7 @@ public abstract class GameTest
     protected static GameObject Make(string path, bool active = true) => Scene.Make(path, active);
     protected static T Add<T>(string path, bool active = true) where T : Component => Make(path, active).AddComponent<T>();
     protected static Image Img(string path, bool active = true) => Make(path, active).GetComponent<Image>();
-    protected static Transform Find(string path) => PanelManager.panel.Find(path);
+    protected static Transform Find(string path) => Scene.panel.Find(path);
     protected static void Click(Component c) => Scene.Click(c.gameObject);
 
     // The tools in the inventory's slots.
@@ -32,6 +32,12 @@ public abstract class GameTest
     {
         Tools.InitTool(tool, tool, type, 1, string.Empty, tool);
         return Tools.ToolRoot.Find(tool);
+    }
+
+    // Names in the tips for the test's own tools.
+    protected static void Tip(params string[] tools)
+    {
+        foreach (string tool in tools) ReadXml.tipsAll["1" + tool + "美国"] = tool;
     }
 
     protected static void Select(string tool) => Click(Tools.ToolRoot.Find(tool));

@@ -170,7 +170,7 @@ public class PutByUsingName : MonoBehaviour, IPointerClickHandler
                             if (destory)
                             {
                                 Destroy(go);
-                                GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(go.transform));
+                                GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(go.transform));
 
                             }
                             else
@@ -182,7 +182,7 @@ public class PutByUsingName : MonoBehaviour, IPointerClickHandler
                     else
                     {
                         Destroy(go);
-                        GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(go.transform));
+                        GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(go.transform));
                     }
                 }
 
