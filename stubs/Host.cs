@@ -24,7 +24,7 @@ namespace UnityEngine
         // Lets the frames of so many seconds pass.
         public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds; t += frameTime) Frame();
+            for (int n = (int)MathF.Round(seconds / frameTime); n > 0; n--) Frame();
         }
 
         // One frame: Starts, Updates, Invokes, tweens, then the Destroys asked for.

@@ -26,7 +26,7 @@ public class UsingToolCombine : MonoBehaviour,IPointerClickHandler
     // Use this for initialization
     void Start()
     {
-        remainTimes = usingToolNames.Count - 1;
+        remainTimes = usingToolNames.Count;
     }
     public void OnPointerClick(PointerEventData eventData)
     {
