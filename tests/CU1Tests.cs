@@ -7,30 +7,28 @@ using Xunit;
 // Jobs 10 to 14: CU1's stove, its fire and the liquid it heats.
 public class CU1Tests : GameTest
 {
-    static List<GameObject> Objs(params string[] names) => names.Select(n => Make("Mains/CU1/" + n, n.EndsWith("In") || n == "Sparks" || n == "Grids" ? false : true)).ToList();
-
     // The stove: three woods put in turn, the match, and the fires from the stage given on.
     static PutByUsingName Stove(int stage = 1)
     {
         Tip("Wood1", "Wood2", "Wood3");
         PutByUsingName put = Add<PutByUsingName>("Mains/CU1/Stove");
         put.usingName = new List<string> { "Wood1", "Wood2", "Wood3" };
-        put.correctShows1 = Objs("Wood1In");
-        put.correctHides1 = Objs("EmptyStove");
-        put.correctShows2 = Objs("Wood2In");
-        put.correctHides2 = Objs("Wood1In");
-        put.correctShows3 = Objs("Wood3In");
-        put.correctHides3 = Objs("Wood2In");
-        put.uncorrectShows = Objs("Sparks");
-        put.uncorrectHides = Objs("Smoke");
+        put.correctShows1 = Objs("CU1", false, "Wood1In");
+        put.correctHides1 = Objs("CU1", true, "EmptyStove");
+        put.correctShows2 = Objs("CU1", false, "Wood2In");
+        put.correctHides2 = Objs("CU1", false, "Wood1In");
+        put.correctShows3 = Objs("CU1", false, "Wood3In");
+        put.correctHides3 = Objs("CU1", false, "Wood2In");
+        put.uncorrectShows = Objs("CU1", false, "Sparks");
+        put.uncorrectHides = Objs("CU1", true, "Smoke");
         for (int i = stage; i <= 3; i++)
         {
             typeof(PutByUsingName).GetField("fire" + i).SetValue(put, Make("Mains/CU1/Fire" + i, false));
             typeof(PutByUsingName).GetField("fire" + i + i).SetValue(put, Make("Mains/CU1/Fire" + i + i));
         }
-        put.grids = Objs("Grids")[0];
+        put.grids = Make("Mains/CU1/Grids", false);
         put.doorOpenPut = Make("Mains/CU1/DoorOpenPut", false);
-        put.woodIn = Objs("Wood3In")[0];
+        put.woodIn = Make("Mains/CU1/Wood3In", false);
         put.RDFire = Make("Mains/CU1/RDFire", false);
         Make("Mains/CU1/CU1HeJinMain/CU1HeJinScene_L", false);
         Make("Mains/CU1/CU1HeJinMain/CU1HeJinScene_D");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -20,6 +21,9 @@ public abstract class GameTest
 
     protected static GameObject Make(string path, bool active = true) => Scene.Make(path, active);
     protected static T Add<T>(string path, bool active = true) where T : Component => Make(path, active).AddComponent<T>();
+    // Objects made under a room, all shown or all hidden.
+    protected static List<GameObject> Objs(string room, bool active, params string[] names) =>
+        names.Select(n => Make("Mains/" + room + "/" + n, active)).ToList();
     protected static Image Img(string path, bool active = true) => Make(path, active).GetComponent<Image>();
     protected static Transform Find(string path) => Scene.panel.Find(path);
     protected static void Click(Component c) => Scene.Click(c.gameObject);

@@ -7,24 +7,22 @@ using Xunit;
 // Jobs 21 to 30: the pieces the rooms share.
 public class SharedTests : GameTest
 {
-    static List<GameObject> Objs(bool active, params string[] names) => new List<string>(names).ConvertAll(n => Make("Mains/CU5/" + n, active));
-
     static UsingToolCombine Combine()
     {
         UsingToolCombine combine = Add<UsingToolCombine>("Mains/CU5/Box");
         combine.usingToolNames = new List<string> { "Match", "String" };
         combine.step_Add = "CU5Box";
-        combine.openTars = Objs(false, "OpenA", "OpenB");
-        combine.closeTars = Objs(true, "CloseA", "CloseB");
-        combine.finalOpenTars = Objs(false, "FinalOpen");
-        combine.finalCloseTars = Objs(true, "FinalClose");
+        combine.openTars = Objs("CU5", false, "OpenA", "OpenB");
+        combine.closeTars = Objs("CU5", true, "CloseA", "CloseB");
+        combine.finalOpenTars = Objs("CU5", false, "FinalOpen");
+        combine.finalCloseTars = Objs("CU5", true, "FinalClose");
         combine.sceneName = "CU5";
         combine.openTarsPaths = new List<string> { "PathOpenA", "PathOpenB" };
         combine.closeTarsPaths = new List<string> { "PathCloseA", "PathCloseB" };
         combine.finalOpenTarsPaths = new List<string> { "PathFinalOpen" };
         combine.finalCloseTarsPaths = new List<string> { "PathFinalClose" };
-        Objs(false, "PathOpenA", "PathOpenB", "PathFinalOpen");
-        Objs(true, "PathCloseA", "PathCloseB", "PathFinalClose");
+        Objs("CU5", false, "PathOpenA", "PathOpenB", "PathFinalOpen");
+        Objs("CU5", true, "PathCloseA", "PathCloseB", "PathFinalClose");
         Scene.Open();
         return combine;
     }
@@ -172,8 +170,8 @@ public class SharedTests : GameTest
         PlayerPrefs.SetInt("B", b);
         ShowByPrefs show = Add<ShowByPrefs>("Mains/CU5/Show");
         show.showPrefs = new List<string> { "A", "B" };
-        show.showTars = Objs(!shows, "Shown");
-        show.hideTars = Objs(shows, "Hidden");
+        show.showTars = Objs("CU5", !shows, "Shown");
+        show.hideTars = Objs("CU5", shows, "Hidden");
         Scene.Open();
         Assert.Equal(shows, show.showTars[0].activeSelf);
         Assert.Equal(!shows, show.hideTars[0].activeSelf);
