@@ -68,6 +68,7 @@ public class InventoryTests : GameTest
     [Theory]
     [InlineData("zh-CN", "鸟食")]
     [InlineData("ja-JP", "鳥の餌")]
+    [InlineData("fr-FR", "Bird food")]
     public void TheToolsNameIsInTheSystemsLanguage(string culture, string name)
     {
         CultureInfo.CurrentUICulture = new CultureInfo(culture);
@@ -113,11 +114,17 @@ public class InventoryTests : GameTest
         Image door = Img("Mains/CU3/Door");
         Scene.Open();
         Transform slot = Give("Match");
+        slot.GetComponent<ClickOnTools>().SetUseTimes(2);
         Select("Match");
         bool done = false;
         Tools.UseTool(door.transform, 0.1f, () => done = true);
-        Host.Run(1);
+        Click(slot);
         Assert.True(done);
+        Assert.Equal(new[] { "Match" }, Inventory());
+        Assert.Equal(1, slot.childCount);
+        Select("Match");
+        Tools.UseTool(door.transform, 0.1f, null);
+        Host.Run(1);
         Assert.Empty(Inventory());
         Assert.Equal(0, slot.childCount);
         Assert.Null(Tools.usingTool);

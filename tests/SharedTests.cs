@@ -61,8 +61,10 @@ public class SharedTests : GameTest
         Assert.False(Steps.CheckStep("CU5Box"));
     }
 
-    [Fact]
-    public void TheStackDoorOpensWhenEveryPieceStandsAtItsPlace()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheStackDoorOpensWhenEveryPieceStandsAtItsPlace(bool doScale)
     {
         StackRotateDoor door = Add<StackRotateDoor>("Mains/Y1/Door");
         GameObject father = Make("Mains/Y1/Door/Father");
@@ -76,7 +78,8 @@ public class SharedTests : GameTest
         door.disA = father.transform;
         door.disB = Make("Mains/Y1/Door/DisB").transform;
         door.disB.position = new Vector3(1, 0, 0);
-        door.openTars = new List<GameObject> { Make("Mains/Y1/DoorOpen", false) };
+        door.openTars = new List<GameObject> { null, Make("Mains/Y1/DoorOpen", false) };
+        door.doScale = doScale;
         door.closeTars = new List<GameObject> { Make("Mains/Y1/DoorShut") };
         door.sceneName = "Y1";
         door.path_Open = new List<string> { "Exit" };
@@ -144,6 +147,16 @@ public class SharedTests : GameTest
         Assert.True(man.openDia.activeSelf);
         Host.Run(2.5f);
         Assert.False(man.openDia.activeSelf);
+    }
+
+    [Fact]
+    public void ASignWithNoTextForTheSystemsLanguageShowsNone()
+    {
+        CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
+        ShowByLanguage sign = Add<ShowByLanguage>("Mains/Y1/Sign");
+        sign.english = Make("Mains/Y1/Sign/English");
+        Scene.Open();
+        Assert.False(sign.english.activeSelf);
     }
 
     [Fact]

@@ -54,14 +54,14 @@ public class ShowAndHide : MonoBehaviour
                 if (go != null)
                 {
                     go.SetActive(true);
-                }
-                GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(go.transform));
-                var graphic = go.GetComponent<MaskableGraphic>();
-                if (graphic != null)
-                {
-                    var x = graphic.color;
-                    graphic.color = new Color(x.r, x.g, x.b, 0);
-                    graphic.DOFade(1, 0.2f);
+                    GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(go.transform));
+                    var graphic = go.GetComponent<MaskableGraphic>();
+                    if (graphic != null)
+                    {
+                        var x = graphic.color;
+                        graphic.color = new Color(x.r, x.g, x.b, 0);
+                        graphic.DOFade(1, 0.2f);
+                    }
                 }
             }
         }
@@ -104,7 +104,10 @@ public class ShowAndHide : MonoBehaviour
                                     {
                                         foreach (var op in openTargets)
                                         {
-                                            op.SetActive(true);
+                                            if (op != null)
+                                            {
+                                                op.SetActive(true);
+                                            }
                                         }
                                     }
                                     Destroy(go);

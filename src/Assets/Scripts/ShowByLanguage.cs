@@ -22,15 +22,24 @@ public class ShowByLanguage : MonoBehaviour {
         }
 		if(Application.systemLanguage == SystemLanguage.Chinese||Application.systemLanguage == SystemLanguage.ChineseSimplified||Application.systemLanguage == SystemLanguage.ChineseTraditional)
 		{
-            chinese.SetActive(true);
+            if (chinese != null)
+            {
+                chinese.SetActive(true);
+            }
 		}
         else if (Application.systemLanguage == SystemLanguage.Japanese)
         {
-            japanese.SetActive(true);
+            if (japanese != null)
+            {
+                japanese.SetActive(true);
+            }
         }
 		else
 		{
-            english.SetActive(true);
+            if (english != null)
+            {
+                english.SetActive(true);
+            }
 		}
 	}
 }

@@ -13,7 +13,7 @@ public class Tools : MonoBehaviour {
 	public Transform readingGlass;
     private int useTimes;
     public Text toolName;
-    string language = string.Empty;
+    string language = "美国";
     void Awake()
     {
         instance = transform.GetComponent<Tools>();
@@ -143,14 +143,14 @@ public class Tools : MonoBehaviour {
 					toolUsing.GetComponent<ClickOnTools> ().DecreaseUseTims ();
                     Debug.Log (tr.name);
 					ClickOnTools clt =  toolUsing.GetComponent<ClickOnTools> ();
-					if(clt.useTimes <= 1)
+					if(clt.useTimes < 1)
 					{
 						Debug.Log ("des");
 						Destroy (tr.gameObject);
 					}
 	 				else
 					{
-						tr.SetParent (usingTool); 
+						tr.SetParent (toolUsing); 
 						tr.localPosition = Vector3.zero;
 					}
 	
