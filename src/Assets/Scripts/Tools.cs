@@ -41,7 +41,7 @@ public class Tools : MonoBehaviour {
 		if(emptyT != null) 
 		{
             insTool = emptyT.gameObject;
-			GameObject graphy  = Instantiate(Resources.Load<GameObject>("Tools/ToolPic"),insTool.transform,false);
+			Instantiate(Resources.Load<GameObject>("Tools/ToolPic"),insTool.transform,false);
 		}
 		else insTool = Instantiate(Resources.Load<GameObject>("Tools/Tool"),ToolRoot,false);
         insTool.name = name;

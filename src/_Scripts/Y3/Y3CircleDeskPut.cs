@@ -72,7 +72,7 @@ public class Y3CircleDeskPut : MonoBehaviour,IPointerClickHandler
         if (transform.childCount > 0)
         {
             PlayerPrefs.SetString(this.name, transform.GetChild(0).name);
-            GameSave.instance.DeletePathRemove(GameSave.GetEntirePath(transform.GetChild(0).transform));
+            GameSave.instance.DeletePathRemove(GameSave.GetEntirePath(transform.GetChild(0)));
         }
         else
             PlayerPrefs.SetString(this.name, string.Empty);

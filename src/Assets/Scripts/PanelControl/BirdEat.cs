@@ -83,7 +83,6 @@ public class BirdEat : MonoBehaviour
         if (shit != null)
         {
             shit.gameObject.SetActive(true);
-            shit.gameObject.SetActive(true);
             shit.rotation = Quaternion.Euler(Vector3.zero);
             shit.localScale = Vector3.one;
             shit.position = shitPos.position;

@@ -8,6 +8,6 @@ public class EscapeFadeColor : MonoBehaviour {
 	void Start () {
         transform.localScale = Vector3.zero;
         transform.DOScale(Vector3.one, 0.8f).SetEase(Ease.OutBack);
-        base.GetComponent<MaskableGraphic>().DOColor(Color.red, 1.8f).SetLoops(-1, LoopType.Yoyo);
+        GetComponent<MaskableGraphic>().DOColor(Color.red, 1.8f).SetLoops(-1, LoopType.Yoyo);
 	}
 }

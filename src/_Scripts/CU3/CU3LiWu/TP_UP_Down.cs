@@ -37,7 +37,7 @@ public class TP_UP_Down : MonoBehaviour
 
             transform.DOMoveY(y0.position.y, time);
             panelOther.DOMoveY(y0.position.y, time);
-            middleHand.DORotate(new Vector3(0, 0, 0), time);
+            middleHand.DORotate(Vector3.zero, time);
             // 完成任务
             if (toolsOn != string.Empty)
             {

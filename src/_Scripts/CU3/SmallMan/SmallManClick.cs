@@ -37,7 +37,7 @@ public class SmallManClick : MonoBehaviour, IPointerClickHandler
 
     void TakePhoto()
     {
-        whiteLight.gameObject.SetActive(true);
+        whiteLight.SetActive(true);
         whiteLight.GetComponent<Image>().DOFade(0, 0.2f).OnKill(() => {
             Destroy(whiteLight);
         });
@@ -59,7 +59,7 @@ public class SmallManClick : MonoBehaviour, IPointerClickHandler
             GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(bird.transform));
             hand.localScale = new Vector3(1, -1,1);
             hand.DORotate(new Vector3(0,0,30), 0.6f).OnKill(() => {
-                hand.DORotate(new Vector3(0, 0, 0), 0.4f).OnKill(() => {
+                hand.DORotate(Vector3.zero, 0.4f).OnKill(() => {
                     hand.localScale = Vector3.one;
                 });
                 hat.GetComponent<Image>().DOFade(0, 0.4f).OnKill(() => {
