@@ -31,7 +31,7 @@ public class SmallManClick : MonoBehaviour, IPointerClickHandler
         }
         else // 捋胡子
         {
-            Mading();
+            StrokeBeard();
         }
     }
 
@@ -72,7 +72,7 @@ public class SmallManClick : MonoBehaviour, IPointerClickHandler
         });
     }
 
-    void Mading()
+    void StrokeBeard()
     {
         
         GetComponent<Image>().raycastTarget = false;
