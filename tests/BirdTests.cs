@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 18: the birds of CU5.
+// The birds of CU5.
 public class BirdTests : GameTest
 {
     // A bird whose BirdEat stands on "Mains/CU5/<bird>/Eat" (Bird1, Bird3) or on the bird (Bird2),

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10 to 14: CU1's stove, its fire and the liquid it heats.
+// CU1's stove, its fire and the liquid it heats.
 public class CU1Tests : GameTest
 {
     // The stove: three woods put in turn, the match, and the fires from the stage given on.

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 5: pick up, select, read, use, save.
+// Pick up, select, read, use, save.
 public class InventoryTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 19 and 20: CU3's small man and Y3's round desk.
+// CU3's small man and Y3's round desk.
 public class RoomTests : GameTest
 {
     static SmallManClick Man()

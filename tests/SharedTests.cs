@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 21 to 30: the pieces the rooms share.
+// The pieces the rooms share.
 public class SharedTests : GameTest
 {
     static UsingToolCombine Combine()

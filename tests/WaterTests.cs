@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 6 to 9: the water source, pouring, the balance scale and its wrong weights.
+// The water source, pouring, the balance scale and its wrong weights.
 public class WaterTests : GameTest
 {
     [Theory]
